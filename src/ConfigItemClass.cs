@@ -1,7 +1,6 @@
 using System.Collections.Generic;
 using UnityEngine;
 using UnityEngine.UI;
-using Global;
 using LitJson;
 
 public class ConfigItemClass

@@ -70,7 +70,7 @@ public class DataKeeper : MonoBehaviour
     #region  通信
     public void Heartbeat(long pulse)
     {
-
+        jc.CallStatic("Heartbeat", pulse);
     }
 
     #endregion

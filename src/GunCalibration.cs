@@ -129,7 +129,7 @@ public class GunCalibration : MonoBehaviour
 
         if (SystemConfigMain.is_show43)
         {
-            if (SystemConfigMain.gun_type == LightGun.GunType.P1)
+            if (SystemConfigMain.gun_type == LightGun.GunType.Rs1)
             {
                 GunBG43.sprite = BGArray[3];
             }
@@ -142,7 +142,7 @@ public class GunCalibration : MonoBehaviour
         }
         else
         {
-            if (SystemConfigMain.gun_type == LightGun.GunType.P1)
+            if (SystemConfigMain.gun_type == LightGun.GunType.Rs1)
             {
                 GunBG.sprite = BGArray[0];
             }

@@ -98,6 +98,11 @@ public class InputRead : MonoBehaviour
 
     }
 
+    void Start()
+    {
+        GetKeyMap();
+    }
+
     // Update is called once per frame
     void Update()
     {

@@ -57,7 +57,7 @@ public class LightgunIOTest : MonoBehaviour
         {
             // gun_type from SystemConfigMain decides which slots are skipped, while GunTypeTest
             // picks the keymap row.
-            if (SystemConfigMain.gun_type == LightGun.GunType.Normal && i == 6)
+            if (SystemConfigMain.gun_type == LightGun.GunType.Rs1 && i == 6)
             {
                 continue;
             }
@@ -78,7 +78,7 @@ public class LightgunIOTest : MonoBehaviour
                 {
                     keyDown = true;
                     ButtonPreview_1P[i].GetComponent<CanvasGroup>().alpha = 0.4f;
-                    if (SystemConfigMain.gun_type == LightGun.GunType.Normal)
+                    if (SystemConfigMain.gun_type == LightGun.GunType.Rs1)
                     {
                         if (i >= 7)
                         {
@@ -124,7 +124,7 @@ public class LightgunIOTest : MonoBehaviour
                 if (keydown1PcanSound[i])
                 {
                     keydown1PcanSound[i] = false;
-                    if (SystemConfigMain.gun_type == LightGun.GunType.Normal)
+                    if (SystemConfigMain.gun_type == LightGun.GunType.Rs1)
                     {
                         // The shot sound goes to the trigger slot: 7 on Normal guns and 8 on other
                         // types; every other slot plays the IO test sound.

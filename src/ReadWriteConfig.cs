@@ -8,8 +8,8 @@ public class ReadWriteConfig : MonoBehaviour
 {
     public static InputDevirsClass dev;
     /// <summary>
-    /// Builds the JSON request from type and the scopes and then logs the mapped result code;
-    /// paramName and paramValue appear only in the log line, and result stays 0 here.
+    /// Builds the JSON request from type and the scopes, hands it with paramName and paramValue to
+    /// the terminal's config service and logs the mapped result code.
     /// </summary>
     public static int WriteConfig(string Type, string scope1, string scope2, string paramName, string paramValue, bool save)
     {
@@ -28,7 +28,7 @@ public class ReadWriteConfig : MonoBehaviour
         // The elapsed time is measured with TickCount in milliseconds; an interval over 1000 ms is
         // logged as abnormal.
         int ts = Environment.TickCount;
-        int result = 0;
+        int result = TerminalConfigService.WriteConfig(strPara, paramName, paramValue, save);
         if (Environment.TickCount - ts > 1000)
         {
             HhhLogger.Warning(string.Format("WriteConfig接口时间异常,耗时:{0}", Environment.TickCount - ts));
@@ -54,8 +54,9 @@ public class ReadWriteConfig : MonoBehaviour
     }
     public static string ReadConfig(string Type, string scope1, string scope2, string paramName)
     {
+        string strPara = JsonMapper.ToJson(new Dictionary<string, string> { { "type", Type }, { "scope1", scope1 }, { "scope2", scope2 } }).Replace("\\", "\\\\");
         int ts = Environment.TickCount;
-        string resultJSON = "";
+        string resultJSON = TerminalConfigService.ReadConfig(strPara, paramName);
         if (Environment.TickCount - ts > 1000)
         {
             HhhLogger.Warning(string.Format("ReadConfig接口时间异常,耗时:{0}", Environment.TickCount - ts));
@@ -135,13 +136,13 @@ public class ReadWriteConfig : MonoBehaviour
             if(state==1)
             {
                 Debug.Log("清零数据");
-                HidapiLib.hhh_hid_clean(Gun_Vid[GunIndex],Gun_Pid[GunIndex]);
+                result = HidapiLib.hhh_hid_clean(Gun_Vid[GunIndex],Gun_Pid[GunIndex]);
             }
             else if (state < 7)
             {
                 byte[] buf = new byte[1] { commSoft[state-1] };
                 Debug.Log("发送指令: "+ buf[0].ToString("X"));
-                HidapiLib.hhh_hid_write(Gun_Vid[GunIndex], Gun_Pid[GunIndex], buf, 1);
+                result = HidapiLib.hhh_hid_write(Gun_Vid[GunIndex], Gun_Pid[GunIndex], buf, 1);
             }
         }
         else
@@ -149,8 +150,13 @@ public class ReadWriteConfig : MonoBehaviour
             //清零数据
             byte[] buf_ = new byte[1] { commSoft[0] };
             Debug.Log("发送指令: " + buf_[0].ToString("X"));
-            HidapiLib.hhh_hid_write(Gun_Vid[GunIndex], Gun_Pid[GunIndex], buf_, 1);
-            HidapiLib.hhh_hid_clean(Gun_Vid[GunIndex], Gun_Pid[GunIndex]);
+            result = HidapiLib.hhh_hid_write(Gun_Vid[GunIndex], Gun_Pid[GunIndex], buf_, 1);
+            int cleanResult = HidapiLib.hhh_hid_clean(Gun_Vid[GunIndex], Gun_Pid[GunIndex]);
+            // The first command that fails gives the result.
+            if (result == 0)
+            {
+                result = cleanResult;
+            }
         }
 
 

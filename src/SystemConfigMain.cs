@@ -214,7 +214,7 @@ public class SystemConfigMain : MonoBehaviour
 	{
 		// Buttons are only read while no calibration is running, so presses made during
 		// calibration don't switch pages.
-		if (GunCalibration.GetIns().state == GunCalibration.State.kStateNone)
+		if (GunCalibration.GetIns().state == GunCalibration.State.normal)
 		{
 			for (int i = 0; i < 4; i++)
 			{

@@ -267,6 +267,10 @@ public class UI_InputConfig : MonoBehaviour
             {
                 this.SettingList[i].GetComponent<SettingChangeData>().ChangeData(false, IsNowSelected, "", 0);
             }
+            else
+            {
+                this.SettingList[i].GetComponent<SettingChangeData>().ChangeData(true, IsNowSelected, num3 < InputConfig.ALL_InputConfig_KEYBOARD_list.Count ? this.KeymapName[num3] : this.strBack, 0);
+            }
         }
     }
 
@@ -292,6 +296,7 @@ public class UI_InputConfig : MonoBehaviour
                 KeyState.ClearState();
                 TorvovanLogger.Log($"start键长按,触发定义");
                 this.startPressCount = 0;
+                this.ConfigButton(0);
             }
         }
         else
