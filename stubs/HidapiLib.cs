@@ -29,6 +29,15 @@ public static class HidapiLib
         }
     }
 
+    /// <summary>
+    /// Host side: detaches every gun and forgets the commands.
+    /// </summary>
+    public static void Reset()
+    {
+        Commands.Clear();
+        attached.Clear();
+    }
+
     public static int hhh_hid_write(int vid, int pid, byte[] buf, int len)
     {
         return Send(string.Format("write {0:X4} {1:X4} {2}", vid, pid, System.BitConverter.ToString(buf, 0, len)), vid, pid);
