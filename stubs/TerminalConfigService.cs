@@ -27,8 +27,8 @@ public static class TerminalConfigService
     }
 
     /// <summary>
-    /// Answers the stored value as JSON, "-12" where nothing is stored, "-2" for an empty type or
-    /// name.
+    /// Answers the stored value as JSON {paramName: value}, "-12" where nothing is stored, "-2" for
+    /// an empty type or name.
     /// </summary>
     public static string ReadConfig(string para, string paramName)
     {
@@ -38,7 +38,7 @@ public static class TerminalConfigService
             return INVALID_PARAM.ToString();
         }
         string value;
-        return values.TryGetValue(key, out value) ? JsonMapper.ToJson(value) : DATA_NOT_EXIST;
+        return values.TryGetValue(key, out value) ? JsonMapper.ToJson(new Dictionary<string, string> { { paramName, value } }) : DATA_NOT_EXIST;
     }
 
     public static void Clear()
