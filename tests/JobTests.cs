@@ -9,15 +9,38 @@ using Xunit;
 /// </summary>
 public class JobTests : HostTest
 {
-    private static void Open(SettingMenuUimgr.State page)
+    /// <summary>
+    /// Builds the scene and opens the page for the gun type.
+    /// </summary>
+    private void Open(SettingMenuUimgr.State page, LightGun.GunType gunType = LightGun.GunType.Rs1)
     {
+        BuildScene();
+        Run(0.1f);
+        SystemConfigMain.gun_type = gunType;
         SettingMenuUimgr.Instance.SetPage(page);
         Run(0.2f);
     }
 
-    private static void Trigger(int gun, float x, float y)
+    /// <summary>
+    /// Selects the layout, holds Start over 3 s and waits until the remap reads keys.
+    /// </summary>
+    private static UI_InputConfig StartRemap(int layout)
     {
-        Gun(gun, x, y, trigger: true);
+        UI_InputConfig layouts = Engine.Find<UI_InputConfig>();
+        layouts.UpdateSettingList(layout, true);
+        layouts.PressdStart(true);
+        Run(3.1f);
+        layouts.PressdStart(true);
+        Run(1.2f);
+        return layouts;
+    }
+
+    /// <summary>
+    /// Button 1 (trigger), 2 (reload) or 3 (mid) of the gun, pressed for 0.1 s.
+    /// </summary>
+    private static void Click(int gun, float x, float y, int button = 1)
+    {
+        Gun(gun, x, y, button == 1, button == 2, button == 3);
         Run(0.1f);
         Gun(gun, x, y);
         Run(0.3f);
@@ -31,27 +54,21 @@ public class JobTests : HostTest
         GameObject[] pages = SettingMenuUimgr.Instance.AllPageList;
         Assert.True(pages[0].activeSelf);
 
-        Trigger(0, 0.5f, -0.5f);
+        Click(0, 0.5f, -0.5f);
         Assert.Equal(SettingMenuUimgr.State.LightGunSelect, SettingMenuUimgr.curPage);
         Run(0.3f);
-        Trigger(0, 0.25f, -0.5f);
+        Click(0, 0.25f, -0.5f);
         Assert.Equal(SettingMenuUimgr.State.Lightgun_Calibration, SettingMenuUimgr.curPage);
 
-        Gun(0, 0.25f, -0.5f, reload: true);
-        Run(0.2f);
-        Gun(0, 0.25f, -0.5f);
-        Run(0.2f);
+        Click(0, 0.25f, -0.5f, 2);
         Assert.Equal(SettingMenuUimgr.State.LightGunIOTest, SettingMenuUimgr.curPage);
 
         Engine.SetKey(KeyCode.Alpha1, true);
-        Trigger(0, 0.25f, -0.5f);
+        Click(0, 0.25f, -0.5f);
         Engine.SetKey(KeyCode.Alpha1, false);
         Assert.Equal(SettingMenuUimgr.State.Lightgun_Calibration, SettingMenuUimgr.curPage);
 
-        Gun(0, 0.25f, -0.5f, mid: true);
-        Run(0.2f);
-        Gun(0, 0.25f, -0.5f);
-        Run(0.2f);
+        Click(0, 0.25f, -0.5f, 3);
         Assert.Equal(SettingMenuUimgr.State.LightGunSelect, SettingMenuUimgr.curPage);
         Assert.Equal(new[] { false, true, false, false }, pages.Select(p => p.activeSelf));
 
@@ -62,8 +79,6 @@ public class JobTests : HostTest
     [Fact]
     public void GunSelect_WrapsPicksByAimAndConfirmsAfterHalfASecond()
     {
-        BuildScene();
-        Run(0.1f);
         Open(SettingMenuUimgr.State.LightGunSelect);
         LightgunSelect select = Engine.Find<LightgunSelect>();
 
@@ -85,7 +100,7 @@ public class JobTests : HostTest
         Press(KeyCode.LeftArrow);
         Assert.Equal(new[] { "card_rs1", "card_mx24", "card_rs3_select" }, select.imgGunBg.Select(i => i.sprite.name));
 
-        Trigger(1, 0.5f, -0.5f);
+        Click(1, 0.5f, -0.5f);
         Assert.Equal(LightGun.GunType.Mx24, SystemConfigMain.gun_type);
         Assert.Equal(SettingMenuUimgr.State.Lightgun_Calibration, SettingMenuUimgr.curPage);
     }
@@ -94,10 +109,7 @@ public class JobTests : HostTest
     public void Calibration_FourHitsSendTheCommandsAndSave()
     {
         HidapiLib.Attach(0x0483, 0x5751, true);
-        BuildScene();
-        Run(0.1f);
-        SystemConfigMain.gun_type = LightGun.GunType.Mx24;
-        Open(SettingMenuUimgr.State.Lightgun_Calibration);
+        Open(SettingMenuUimgr.State.Lightgun_Calibration, LightGun.GunType.Mx24);
         GunCalibration calibration = Engine.Find<GunCalibration>();
         Assert.Equal("bg_mx24", calibration.GunBG.sprite.name);
         Gun(1, 0.3f, -0.3f);
@@ -114,7 +126,7 @@ public class JobTests : HostTest
         {
             Assert.Equal("Target: " + (i + 1) + "/4", calibration.txtCalibrationTips.text);
             Assert.Equal(new[] { 0, 1, 2, 3 }.Select(t => t == i), calibration.TargetArray.Select(t => t.gameObject.activeSelf));
-            Trigger(1, 0.3f, -0.3f);
+            Click(1, 0.3f, -0.3f);
         }
         Run(0.3f);
         Assert.Equal("Crosshair Setting Saving", calibration.txtCalibrationTips.text);
@@ -129,10 +141,7 @@ public class JobTests : HostTest
     [Fact]
     public void IOTest_PressedButtonDimsShowsItsLabelAndSounds()
     {
-        BuildScene();
-        Run(0.1f);
-        SystemConfigMain.gun_type = LightGun.GunType.Mx24;
-        Open(SettingMenuUimgr.State.LightGunIOTest);
+        Open(SettingMenuUimgr.State.LightGunIOTest, LightGun.GunType.Mx24);
         LightgunIOTest ioTest = Engine.Find<LightgunIOTest>();
 
         Engine.SetKey(KeyCode.U, true);
@@ -258,8 +267,6 @@ public class JobTests : HostTest
     [Fact]
     public void KeyboardLayouts_HoldStartThenKeysRemapTheSelectedLayout()
     {
-        BuildScene();
-        Run(0.1f);
         Open(SettingMenuUimgr.State.LightGunSelect);
         UI_InputConfig layouts = Engine.Find<UI_InputConfig>();
         Text[] names = layouts.SettingList.Select(r => r.GetComponent<SettingChangeData>().txtSettingName).ToArray();
@@ -267,12 +274,8 @@ public class JobTests : HostTest
         Assert.Equal("Choose a keyboard layout", layouts.UseTips.text);
         Assert.Equal("btn_A", layouts.ButtonConfiging_Preview_1P[0].sprite.name);
 
-        layouts.UpdateSettingList(1, true);
-        layouts.PressdStart(true);
-        Run(3.1f);
-        layouts.PressdStart(true);
+        StartRemap(1);
         Assert.Equal(UI_InputConfig.State.Configing, UI_InputConfig.state);
-        Run(1.2f);
         foreach (KeyCode key in new[] { KeyCode.H, KeyCode.G, KeyCode.F, KeyCode.E, KeyCode.D, KeyCode.C, KeyCode.Alpha5, KeyCode.A })
         {
             Press(key);
@@ -325,7 +328,8 @@ public class JobTests : HostTest
         Assert.Equal("Choose a keyboard layout", Language.usinglan.strUserTips);
         Assert.Equal("strNoSuchText", Language.GetText("strNoSuchText"));
 
-        Open(SettingMenuUimgr.State.Lightgun_Calibration);
+        SettingMenuUimgr.Instance.SetPage(SettingMenuUimgr.State.Lightgun_Calibration);
+        Run(0.2f);
         Press(KeyCode.Alpha1);
         Assert.Equal("时间: 30", Engine.Find<GunCalibration>().txtCountdownTime.text);
     }
@@ -386,15 +390,8 @@ public class JobTests : HostTest
     [Fact]
     public void KeyboardLayouts_StartDuringTheRemapAssignsTheRest()
     {
-        BuildScene();
-        Run(0.1f);
         Open(SettingMenuUimgr.State.LightGunSelect);
-        UI_InputConfig layouts = Engine.Find<UI_InputConfig>();
-        layouts.UpdateSettingList(2, true);
-        layouts.PressdStart(true);
-        Run(3.1f);
-        layouts.PressdStart(true);
-        Run(1.2f);
+        StartRemap(2);
         Press(KeyCode.H);
         Press(KeyCode.Alpha1);
         Run(0.3f);
@@ -406,10 +403,7 @@ public class JobTests : HostTest
     [Fact]
     public void Calibration_CoinFramesFourByThreeExceptOnRs3()
     {
-        BuildScene();
-        Run(0.1f);
-        SystemConfigMain.gun_type = LightGun.GunType.Rs3;
-        Open(SettingMenuUimgr.State.Lightgun_Calibration);
+        Open(SettingMenuUimgr.State.Lightgun_Calibration, LightGun.GunType.Rs3);
         GunCalibration calibration = Engine.Find<GunCalibration>();
         Press(KeyCode.Alpha5);
         Assert.Equal(GunCalibration.State.normal, calibration.state);
