@@ -65,16 +65,19 @@ public class InputConfig
     }
 
     /// <summary>
-    /// A file that can't be parsed gives an entry named "error".
+    /// A file that can't be parsed, or holds no layout, gives an entry named "error".
     /// </summary>
     private static InputConfig_KEYBOARD ReadLayout(string fileName)
     {
-        InputConfig_KEYBOARD layout;
+        InputConfig_KEYBOARD layout = null;
         try
         {
             layout = JsonMapper.ToObject<InputConfig_KEYBOARD>(File.ReadAllText(KeyboardDir + fileName));
         }
         catch (JsonException)
+        {
+        }
+        if (layout == null)
         {
             HhhLogger.Error("按键配置文件解析失败:" + fileName);
             layout = new InputConfig_KEYBOARD { name = "error" };
