@@ -15,15 +15,7 @@ public class ReadWriteConfig : MonoBehaviour
     {
         HhhLogger.Log(string.Format("写入配置WriteConfig:TypeName:{0}; scope1:{1};scope2:{2},paramName:{3},paramValue:{4}", Type, scope1, scope2, paramName, paramValue));
 
-        Dictionary<string, string> typeData;
-        //输入参数
-        typeData = new Dictionary<string, string>();
-        typeData.Clear();
-        typeData.Add("type", Type);
-        typeData.Add("scope1", scope1);
-        typeData.Add("scope2", scope2);
-        // 将输入的参数装换成json字符串
-        string strPara = JsonMapper.ToJson(typeData).Replace("\\", "\\\\");
+        string strPara = BuildRequest(Type, scope1, scope2);
 
         // The elapsed time is measured with TickCount in milliseconds; an interval over 1000 ms is
         // logged as abnormal.
@@ -52,9 +44,24 @@ public class ReadWriteConfig : MonoBehaviour
         }
         return result;
     }
+    /// <summary>
+    /// The JSON request {type, scope1, scope2} that the config service takes.
+    /// </summary>
+    private static string BuildRequest(string Type, string scope1, string scope2)
+    {
+        Dictionary<string, string> typeData;
+        //输入参数
+        typeData = new Dictionary<string, string>();
+        typeData.Clear();
+        typeData.Add("type", Type);
+        typeData.Add("scope1", scope1);
+        typeData.Add("scope2", scope2);
+        // 将输入的参数装换成json字符串
+        return JsonMapper.ToJson(typeData).Replace("\\", "\\\\");
+    }
     public static string ReadConfig(string Type, string scope1, string scope2, string paramName)
     {
-        string strPara = JsonMapper.ToJson(new Dictionary<string, string> { { "type", Type }, { "scope1", scope1 }, { "scope2", scope2 } }).Replace("\\", "\\\\");
+        string strPara = BuildRequest(Type, scope1, scope2);
         int ts = Environment.TickCount;
         string resultJSON = TerminalConfigService.ReadConfig(strPara, paramName);
         if (Environment.TickCount - ts > 1000)
