@@ -28,11 +28,13 @@ public class CheckTime : MonoBehaviour
     // Update is called once per frame
     void Update()
     {
-        // A gap of 2 s or more leaves nowTime unchanged. After that the gap only grows, so the
-        // count stays frozen.
-        if (Time.realtimeSinceStartup - nowTime > 1 && Time.realtimeSinceStartup - nowTime < 2)
+        // A gap of 2 s or more moves nowTime on without counting, so the count falls behind.
+        if (Time.realtimeSinceStartup - nowTime > 1)
         {
-            pluscount++;
+            if (Time.realtimeSinceStartup - nowTime < 2)
+            {
+                pluscount++;
+            }
             nowTime = Time.realtimeSinceStartup;
         }
         showtext.text = string.Format("启动时间:{0},当前时间:{1},\n每秒应计数:{2},实际计数:{3}",

@@ -60,7 +60,7 @@ public class DataKeeper : MonoBehaviour
     {
         if (dataKeeper == null)
         {
-            dataKeeper = new DataKeeper();
+            dataKeeper = new GameObject("DataKeeper").AddComponent<DataKeeper>();
         }
         return dataKeeper;
     }

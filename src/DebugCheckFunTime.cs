@@ -26,10 +26,10 @@ public class DebugCheckFunTime : MonoBehaviour
     private void Awake()
     {
         HhhLogger.Log("DebugCheckFunTime:Awake");
-        // kv is static, so a second Awake would throw on duplicate keys.
+        // kv is static, so a second Awake resets the entries instead of adding them again.
         foreach (FunName item in System.Enum.GetValues(typeof(FunName)))
         {
-            kv.Add(item, 0f);
+            kv[item] = 0f;
         }
 
     }

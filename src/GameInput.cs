@@ -36,6 +36,11 @@ public class GameInput : MonoBehaviour
         ManyMouseWrapper.OnInitialized += InitializeMouse;
     }
 
+    private void OnDisable()
+    {
+        ManyMouseWrapper.OnInitialized -= InitializeMouse;
+    }
+
     public void Update()
     {
         for (var i = 0; i < ManyMouseWrapper.MouseCount; i++)

@@ -178,7 +178,7 @@ public class GunCalibration : MonoBehaviour
        strTime      = Language.GetText(strTime);
        strTimeout   = Language.GetText(strTimeout);
 
-       strTimeout   = Language.GetText(strTimeout);
+       strCrosshairSettingError = Language.GetText(strCrosshairSettingError);
 
        strCrosshairSettingFinish = Language.GetText(strCrosshairSettingFinish);
        
@@ -220,7 +220,7 @@ public class GunCalibration : MonoBehaviour
     {
         int VendPid = ReadWriteConfig.Gun_Vid[ReadWriteConfig.GunIndex];
         int pid     = ReadWriteConfig.Gun_Pid[ReadWriteConfig.GunIndex];
-        HhhLogger.Log(string.Format("开始校准P{0},vendor:{1},product:{2},正在校准第1个点", ReadWriteConfig.GunIndex, pid, VendPid));
+        HhhLogger.Log(string.Format("开始校准P{0},vendor:{1},product:{2},正在校准第1个点", ReadWriteConfig.GunIndex, VendPid, pid));
         int index = 0;
         int tk = System.Environment.TickCount;
         // CountTime drops about once a second, and the loop ends as a timeout once it reaches 0.
@@ -325,7 +325,7 @@ public class GunCalibration : MonoBehaviour
         {
             HhhLogger.Log(string.Format("30秒超时,自动结束校准"));
             ReadWriteConfig.CalibrateLightgun(pid, VendPid, 0);
-            txtCountdownTime.text = "Timeout";
+            txtCountdownTime.text = strTimeout;
 
             txtCalibrationTips.text = strCrosshairSettingError;
 

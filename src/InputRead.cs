@@ -17,7 +17,7 @@ public class InputRead : MonoBehaviour
 		6, 103, 108, 105, 106};
     string[] keyMap = new string[] { "A", "B", "C",
         "D", "E", "F",
-        "G", "H", " P",
+        "G", "H", "P",
         "S", "u", "d", "l", "r" };
 
     private KeyCode[] keys = new KeyCode[]{

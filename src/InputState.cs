@@ -294,7 +294,7 @@ public class KeyState
         }
 
         // A start time of 0 means the key is not held, since GetStartTime returns 0 after release.
-        if (0.1 > keydownStartTime)
+        if (keydownStartTime == 0)
         {
             return false;
         }
@@ -371,9 +371,12 @@ public class Key
 
     public void ClearKeyState()
     {
-        keydownStartTime = 0;
-        keyPressCount = 0;
-        keyPress = false;
+        lock (this)
+        {
+            keydownStartTime = 0;
+            keyPressCount = 0;
+            keyPress = false;
+        }
     }
 
     public void SetKeyState(bool press, InputDevirsClass id = null)

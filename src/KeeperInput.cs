@@ -396,7 +396,7 @@ public class KeeperInput : MonoBehaviour
                 {
                     for (int i = 0; i < KeyState.InputDeviceList_KEYBOARD.Count; i++)
                     {
-                        if (device.index == KeyState.InputDeviceList_KEYBOARD[i].index)
+                        if (KeyState.InputDeviceList_KEYBOARD[i] != null && device.index == KeyState.InputDeviceList_KEYBOARD[i].index)
                         {
                             HhhLogger.Log(string.Format("输入设备已经插入,序号为:{0},名称为{1},成为设备中的第{2}号键盘", device.index, device.name, i + 1));
                             // An unplugged keyboard slot is set to null rather than removed, so

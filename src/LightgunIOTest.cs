@@ -51,7 +51,7 @@ public class LightgunIOTest : MonoBehaviour
     void IO_Test()
     {
         bool anyKeyDown = false;
-        // Buttons that the current gun type lacks are skipped: slot 6 on Normal guns and slot 7 on
+        // Buttons that the current gun type lacks are skipped: slot 6 on Rs1 guns and slot 7 on
         // Mx24 guns.
         for (int i = 0; i < ButtonPreview_1P.Length; i++)
         {
@@ -86,7 +86,7 @@ public class LightgunIOTest : MonoBehaviour
                         }
                         else if (i == 6)
                         {
-                            // On Normal guns the label of slot 6 is taken from keysString column
+                            // On Rs1 guns the label of slot 6 is taken from keysString column
                             // 7.
                             ButtonText[i].text = Keymap.keysString[player, i + 1];
                         }
@@ -126,7 +126,7 @@ public class LightgunIOTest : MonoBehaviour
                     keydown1PcanSound[i] = false;
                     if (SystemConfigMain.gun_type == LightGun.GunType.Rs1)
                     {
-                        // The shot sound goes to the trigger slot: 7 on Normal guns and 8 on other
+                        // The shot sound goes to the trigger slot: 7 on Rs1 guns and 8 on other
                         // types; every other slot plays the IO test sound.
                         if (i == 7)
                         {

@@ -92,7 +92,7 @@ public class LightgunSelect : MonoBehaviour
                         lastGunType = i;
                     }
                 }
-                if (lastGunType != -1 && Time.time - startTime > shootDelay && GameInput.Instance.guns[player].GetKeyDown(Keymap.Gun_Tigger, true))
+                if (GameInput.Instance.guns[player].GetKeyDown(Keymap.Gun_Tigger, true) && lastGunType != -1 && Time.time - startTime > shootDelay)
                 {
                     SystemConfigMain.gun_type = ((LightGun.GunType)lastGunType);
                     HhhLogger.Log("SystemConfigMain.gun_type:" + SystemConfigMain.gun_type);

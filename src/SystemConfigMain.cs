@@ -87,8 +87,8 @@ public class SystemConfigMain : MonoBehaviour
 
 	private void Update()
 	{
-		// An exception thrown by a page handler is discarded, so the handler runs again on the
-		// next frame.
+		// An exception thrown by a page handler is logged, and the handler runs again on the next
+		// frame.
 		try
 		{
 			switch (SettingMenuUimgr.curPage)
@@ -107,8 +107,9 @@ public class SystemConfigMain : MonoBehaviour
 				break;
 			}
 		}
-		catch (Exception)
+		catch (Exception e)
 		{
+			HhhLogger.Error(e.ToString());
 		}
 	}
 

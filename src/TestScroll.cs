@@ -47,6 +47,14 @@ public class TestScroll : MonoBehaviour
         timeCount = 0f;
         timeNow = Time.realtimeSinceStartup;
     }
+    /// <summary>
+    /// Disabling the component alone leaves its coroutines running, so they are stopped here and
+    /// OnEnable starts them again.
+    /// </summary>
+    private void OnDisable()
+    {
+        StopAllCoroutines();
+    }
     #endregion
     #region 每帧刷新
     private void Update()
@@ -180,7 +188,7 @@ public class TestScroll : MonoBehaviour
     {
         nameWidth = objName.GetComponent<RectTransform>().rect.width;
         maskWidth = objMask.GetComponent<RectTransform>().rect.width;
-        originNameLocalX = Mathf.Abs(objName.transform.localPosition.x);
+        originNameLocalX = objName.transform.localPosition.x;
         difference = nameWidth - maskWidth;
     }
 

@@ -233,10 +233,10 @@ public class UI_InputConfig : MonoBehaviour
         {
             bool IsNowSelected = false;
             int num3;
-            // Once the list scrolls, row i shows entry i + selection - MaxPerPage.
-            if (this.selection_Index > AppPar.MaxPerPage)
+            // Once the list scrolls, row i shows entry i + selection - MaxPerPage + 1.
+            if (this.selection_Index >= AppPar.MaxPerPage)
             {
-                num3 = i + this.selection_Index - AppPar.MaxPerPage;
+                num3 = i + this.selection_Index - AppPar.MaxPerPage + 1;
             }
             else
             {
@@ -245,7 +245,7 @@ public class UI_InputConfig : MonoBehaviour
             if (i == num)
             {
                 IsNowSelected = true;
-                if (i < InputConfig.ALL_InputConfig_KEYBOARD_list.Count)
+                if (num3 < InputConfig.ALL_InputConfig_KEYBOARD_list.Count)
                 {
                     for (int j = 0; j < 8; j++)
                     {
@@ -301,7 +301,7 @@ public class UI_InputConfig : MonoBehaviour
         }
         else
         {
-            if (this.startPressCount > 0 && this.interruptError_temp == this.interruptError)
+            if (this.startPressCount != 0 && this.interruptError_temp == this.interruptError)
             {
                 if (UI_InputConfig.state != UI_InputConfig.State.normal)
                 {

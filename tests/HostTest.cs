@@ -39,6 +39,7 @@ public abstract class HostTest : IDisposable
         KeeperInput.ButtonConfiging = false;
         DataKeeper.TotalFrame = 0;
         Page_Config.selection_Index = 0;
+        AppPar.MaxPerPage = 10;
         KeyState.keyStates1p_lightgunReload = new Key(16);
         KeyState.keyStates2p_lightgunReload = new Key(16);
         KeyState.InputDeviceList_JOYPAD.Clear();

@@ -82,6 +82,8 @@ public class JobTests : HostTest
         Open(SettingMenuUimgr.State.LightGunSelect);
         LightgunSelect select = Engine.Find<LightgunSelect>();
 
+        // Triggers within 0.5 s of the page opening, one of them latched, are not kept for later.
+        GameInput.Instance.InputKeyEvent(0, Keymap.Gun_Tigger, true);
         Gun(1, 0.5f, -0.5f, trigger: true);
         Run(0.1f);
         Assert.Equal("card_mx24_select", select.imgGunBg[1].sprite.name);
@@ -95,6 +97,7 @@ public class JobTests : HostTest
         Assert.Equal(-500f, select.objCrosshair[1].transform.position.x);
         Press(KeyCode.RightArrow);
         Assert.Equal("card_rs3_select", select.imgGunBg[2].sprite.name);
+        Assert.Equal(SettingMenuUimgr.State.LightGunSelect, SettingMenuUimgr.curPage);
         Press(KeyCode.RightArrow);
         Assert.Equal(new[] { "card_rs1_select", "card_mx24", "card_rs3" }, select.imgGunBg.Select(i => i.sprite.name));
         Press(KeyCode.LeftArrow);
@@ -237,6 +240,9 @@ public class JobTests : HostTest
         Assert.True(KeyState.GetKey(KeyBoard.JOY_B7, player: 0));
         Assert.Equal(0, KeyState.GetKeyDev(KeyBoard.JOY_B7, 0).port);
         Assert.Equal(1, KeyState.GetKeyDev(KeyBoard.JOY_B7, 1).port);
+        Engine.SetKey(KeyCode.Alpha7, true);
+        Run(0.1f);
+        Assert.True(KeyState.GetKey(KeyBoard.JOY_PAUSE, player: 0));
     }
 
     [Fact]
@@ -309,6 +315,14 @@ public class JobTests : HostTest
         Assert.Equal(Color.yellow, rows[1].txtSettingName.color);
         Assert.True(rows[1].txtSettingName.transform.localPosition.x < x - 10);
         Assert.Equal(new[] { "down" }, AudioSource.Played);
+        // Off and on again, the name scrolls at 150 a second, not twice that.
+        TestScroll scroll = rows[1].goMask.GetComponent<TestScroll>();
+        scroll.enabled = false;
+        scroll.enabled = true;
+        Run(0.1f);
+        x = rows[1].txtSettingName.transform.localPosition.x;
+        Run(0.2f);
+        Assert.InRange(x - rows[1].txtSettingName.transform.localPosition.x, 20f, 45f);
 
         Page_Config.Instance.UpdateSettingList(-1, true);
         Run(0.3f);

@@ -99,6 +99,12 @@ public class KeyPollingRulesTests : HostTest
         Assert.True(KeyState.GetKey(10, allHold: true));
         state.SetKeyState(false);
         Assert.False(KeyState.GetKey(10, allHold: true));
+
+        // After about 24.9 days of uptime the tick count, and so a hold's start, is negative.
+        state.SetKeyState(true);
+        Assert.True(KeyState.GetKey(10));
+        state.SetStartTime(-5000);
+        Assert.True(KeyState.GetKey(10, allHold: true));
     }
 
     [Fact]
@@ -298,6 +304,8 @@ public class NativeInputRulesTests : HostTest
         Assert.Equal(2, KeyState.InputDeviceList_KEYBOARD.Count);
         Assert.Null(KeyState.InputDeviceList_KEYBOARD[0]);
         Assert.Equal(8, KeyState.InputDeviceList_KEYBOARD[1].index);
+        Plug(false, 8, "KEYBOARD");
+        Assert.Null(KeyState.InputDeviceList_KEYBOARD[1]);
 
         Plug(false, 3, "JOYPAD", vendor: 1118, product: 654);
         Plug(false, 2, "JOYPAD", "LIGHTGUN", 1155, 22352);
@@ -443,6 +451,7 @@ public class LayoutAndListRulesTests : HostTest
     [Fact]
     public void InputConfigList_WrapsBetweenTheFirstLayoutAndTheLeaveSlot()
     {
+        File.WriteAllText(LayoutFile(3), File.ReadAllText(LayoutFile(3)).Replace("\"map\": \"A\"", "\"map\": \"H\""));
         BuildScene();
         Run(0.3f);
         UI_InputConfig ui = UI_InputConfig.Instance;
@@ -457,6 +466,16 @@ public class LayoutAndListRulesTests : HostTest
         Assert.Equal(0, ui.selection_Index);
         AssertHighlight(ui.SettingList, 0);
         Assert.Equal("Default Layout (fixed)", Row(ui.SettingList, 0).txtSettingName.text);
+
+        // Three rows a page: the bottom row shows the selected entry and its preview.
+        AppPar.MaxPerPage = 3;
+        ui.UpdateSettingList(3, false);
+        AssertHighlight(ui.SettingList, 2);
+        Assert.Equal("Keyboard Scheme 3", Row(ui.SettingList, 2).txtSettingName.text);
+        Assert.Equal("btn_H", ui.ButtonConfiging_Preview_1P[0].sprite.name);
+        ui.UpdateSettingList(1, false);
+        Assert.Equal("Keyboard Scheme 3", Row(ui.SettingList, 1).txtSettingName.text);
+        Assert.Equal("Back", Row(ui.SettingList, 2).txtSettingName.text);
     }
 }
 

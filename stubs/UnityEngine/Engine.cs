@@ -164,7 +164,7 @@ namespace UnityEngine
 
         /// <summary>
         /// Sends Awake, OnEnable and OnDisable to the behaviours of go and its children whose
-        /// activity changed, and stops the coroutines of those that went inactive.
+        /// activity changed, and stops the coroutines of those whose object is inactive.
         /// </summary>
         internal static void Refresh(GameObject go)
         {
@@ -175,32 +175,40 @@ namespace UnityEngine
                 {
                     continue;
                 }
-                if (go.activeInHierarchy && !mb.live)
+                if (go.activeInHierarchy && !mb.awoken)
+                {
+                    mb.awoken = true;
+                    Send(mb, "Awake");
+                }
+                if (!go.activeInHierarchy)
+                {
+                    StopCoroutines(mb);
+                }
+                if (go.activeInHierarchy && mb.enabled && !mb.live)
                 {
                     mb.live = true;
-                    if (!mb.awoken)
-                    {
-                        mb.awoken = true;
-                        Send(mb, "Awake");
-                    }
                     Send(mb, "OnEnable");
                 }
-                else if (!go.activeInHierarchy && mb.live)
+                else if (!(go.activeInHierarchy && mb.enabled) && mb.live)
                 {
                     mb.live = false;
-                    foreach (Coroutine c in coroutines)
-                    {
-                        if (c.owner == mb)
-                        {
-                            c.done = true;
-                        }
-                    }
                     Send(mb, "OnDisable");
                 }
             }
             foreach (GameObject child in go.children.ToArray())
             {
                 Refresh(child);
+            }
+        }
+
+        internal static void StopCoroutines(MonoBehaviour owner)
+        {
+            foreach (Coroutine c in coroutines)
+            {
+                if (c.owner == owner)
+                {
+                    c.done = true;
+                }
             }
         }
 

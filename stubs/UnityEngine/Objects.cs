@@ -206,10 +206,32 @@ namespace UnityEngine
         internal bool awoken;
         internal bool live;
         internal bool started;
+        private bool enabledSelf = true;
+
+        /// <summary>
+        /// A disabled behaviour gets OnDisable and no Update; its coroutines go on, as in Unity.
+        /// </summary>
+        public bool enabled
+        {
+            get { return enabledSelf; }
+            set
+            {
+                if (enabledSelf != value)
+                {
+                    enabledSelf = value;
+                    Engine.Refresh(gameObject);
+                }
+            }
+        }
 
         public Coroutine StartCoroutine(IEnumerator routine)
         {
             return Engine.StartCoroutine(this, routine);
+        }
+
+        public void StopAllCoroutines()
+        {
+            Engine.StopCoroutines(this);
         }
     }
 
